@@ -1,0 +1,35 @@
+using UnityEngine;
+using System.Collections;
+
+[System.Serializable]
+public class LightBot : BotControl
+{
+	public ParticleSystem zapper;
+	public AudioSource zapSound;
+	public float zapRange = 2;
+
+	public override void Interact() {
+		if (isActive)
+		{
+			// Restarts the effect, so repeated clicks do not stack coroutines.
+			StopCoroutine("Zap");
+			StartCoroutine("Zap");
+
+			RaycastHit r = new RaycastHit();
+
+			if(Physics.Raycast(cam.transform.position, cam.transform.forward, out r, zapRange))
+			{
+				DoorMechanism s = r.collider.GetComponent(typeof(DoorMechanism)) as DoorMechanism;
+				if (s) s.Zap();
+			}
+		}
+	}
+
+	public virtual IEnumerator Zap() {
+		zapSound.Play();
+		// Emits for 0.75 s per zap.
+		zapper.enableEmission = true;
+		yield return new WaitForSeconds(0.75f);
+		zapper.enableEmission = false;
+	}
+}
