@@ -55,6 +55,7 @@ public class Level
 		saw.sawSonud = Sound("SawSound", saw.transform);
 		saw.crateSound = Sound("CrateSound", saw.transform);
 		saw.particles = Make("SawParticles", saw.transform, 0, 0, 0.5f).AddComponent<ParticleSystem>();
+		saw.particles.enableEmission = false;
 		Controller(saw);
 
 		mainframe = Robot<Mainframe>("Mainframe", 12, 8, 270);
