@@ -320,8 +320,9 @@ namespace UnityEngine
 			Each(null);
 			Each("FixedUpdate");
 			foreach (var b in Live<Rigidbody>()) if (!b.isKinematic) b.transform.position += b.velocity * Time.deltaTime;
-			foreach (var trigger in Live<Collider>().Where(c => c.isTrigger))
-				foreach (var c in Live<Collider>())
+			var colliders = Live<Collider>();
+			foreach (var trigger in colliders.Where(c => c.isTrigger))
+				foreach (var c in colliders)
 				{
 					if (c.gameObject == trigger.gameObject || !c.GetComponent(typeof(Rigidbody))) continue;
 					if (!trigger || !c || !Physics.Overlap(trigger, c)) touching.Remove((trigger, c));
