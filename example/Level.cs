@@ -52,7 +52,7 @@ public class Level
 		saw = Robot<SawBot>("SawBot", 6, 8, 0);
 		saw.blade1 = Make("Blade1", saw.transform, -0.3f, 0, 0.5f).transform;
 		saw.blade2 = Make("Blade2", saw.transform, 0.3f, 0, 0.5f).transform;
-		saw.sawSonud = Sound("SawSound", saw.transform);
+		saw.sawSound = Sound("SawSound", saw.transform);
 		saw.crateSound = Sound("CrateSound", saw.transform);
 		saw.particles = Make("SawParticles", saw.transform, 0, 0, 0.5f).AddComponent<ParticleSystem>();
 		saw.particles.enableEmission = false;

@@ -7,7 +7,7 @@ public class SawBot : BotControl
 	public ParticleSystem particles;
 	public Transform blade1;
 	public Transform blade2;
-	public AudioSource sawSonud;
+	public AudioSource sawSound;
 	public AudioSource crateSound;
 
 	public override void Interact() {
@@ -29,7 +29,7 @@ public class SawBot : BotControl
 	}
 
 	public virtual IEnumerator Saw() {
-		sawSonud.Play();
+		sawSound.Play();
 		float start = Time.time;
 		// Spins for one second at 900 degrees per second, which is 2.5 turns.
 		while (Time.time - start < 1)

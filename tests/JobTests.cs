@@ -93,7 +93,7 @@ public class JobTests
 		var level = Play(toSaw.Append("1 mouse0").ToArray());
 		Assert.False(level.crate);
 		Assert.Equal(30, level.saw.particles.emitted);
-		Assert.True(level.saw.sawSonud.isPlaying && level.saw.crateSound.isPlaying);
+		Assert.True(level.saw.sawSound.isPlaying && level.saw.crateSound.isPlaying);
 		level.Play("30");
 		Assert.InRange(level.saw.blade1.localEulerAngles.y, 75, 105);
 		Assert.Equal(level.saw.blade1.localEulerAngles.y, level.saw.blade2.localEulerAngles.y);
