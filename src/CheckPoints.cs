@@ -24,7 +24,7 @@ public class CheckPoints : MonoBehaviour
 
 	public virtual void Update() {
 		// The R key lets the player rewind by hand.
-		if (Input.GetKeyDown(KeyCode.R)) RestCheckPoint();
+		if (Input.GetKeyDown(KeyCode.R)) ResetCheckPoint();
 	}
 
 	public virtual void CheckPoint() {
@@ -34,7 +34,7 @@ public class CheckPoints : MonoBehaviour
 		}
 	}
 
-	public virtual void RestCheckPoint() {
+	public virtual void ResetCheckPoint() {
 		for (int i = 0;i < bots.Length;i++) {
 			bots[i].position = savedSpots[i];
 			bots[i].rotation = savedRots[i];
@@ -42,7 +42,7 @@ public class CheckPoints : MonoBehaviour
 	}
 
 	public static void Reset() {
-		main.RestCheckPoint();
+		main.ResetCheckPoint();
 	}
 
 	public virtual void Main() {
