@@ -96,12 +96,12 @@ public class FlyingBot : BotControl
 
 	public virtual void MouseLooking() {
 		// Skipped while paused (timeScale of 0).
-		if(!(Mathf.Abs(Time.timeScale) >= float.Epsilon)) return;
-		float num = transform.eulerAngles.y;
+		if(Mathf.Abs(Time.timeScale) < float.Epsilon) return;
+		float oldYaw = transform.eulerAngles.y;
 		mouseLook.LookRotation (transform, cam.transform);
 		// Turns the velocity by the change in yaw, so momentum follows the new facing.
-		Quaternion quaternion = Quaternion.AngleAxis (transform.eulerAngles.y - num, Vector3.up);
-		myRigidbody.velocity = quaternion * myRigidbody.velocity;
+		Quaternion turn = Quaternion.AngleAxis (transform.eulerAngles.y - oldYaw, Vector3.up);
+		myRigidbody.velocity = turn * myRigidbody.velocity;
 	}
 
 	public virtual void FixedUpdate() {
