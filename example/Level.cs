@@ -36,7 +36,7 @@ public class Level
 
 		flying = Robot<FlyingBot>("FlyingBot", 0, 0, 0);
 		flying.mouseLook = new MouseLook();
-		flying.myRigidbody = (Rigidbody)flying.GetComponent(typeof(Rigidbody));
+		flying.myRigidbody = flying.GetComponent<Rigidbody>();
 		flying.forward = flying.cam.transform;
 		flying.lines = new[] { Make("Beam1", flying.transform, -0.4f, 0, 0).AddComponent<LineRenderer>(), Make("Beam2", flying.transform, 0.4f, 0, 0).AddComponent<LineRenderer>() };
 		Make("Propeller", flying.transform, 0, 0.6f, 0).AddComponent<Propeller>();
@@ -141,7 +141,7 @@ public class Level
 
 	static void Drive(BotControl bot) {
 		var drive = bot.gameObject.AddComponent<DriveSound>();
-		drive.rb = (Rigidbody)bot.GetComponent(typeof(Rigidbody));
+		drive.rb = bot.GetComponent<Rigidbody>();
 		drive.sound = Sound(bot.name + "DriveSound", bot.transform);
 	}
 

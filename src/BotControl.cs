@@ -64,7 +64,7 @@ public class BotControl : MonoBehaviour
 
 				if(Physics.Raycast(cam.transform.position, cam.transform.forward, out r, 100))
 				{
-					BotControl s = r.collider.GetComponent(typeof(BotControl)) as BotControl;
+					BotControl s = r.collider.GetComponent<BotControl>();
 					// Skips the robot's own collider, so a robot cannot hack itself.
 					if (s && s != this)
 					{
@@ -89,7 +89,7 @@ public class BotControl : MonoBehaviour
 
 		if(Physics.Raycast(cam.transform.position, cam.transform.forward, out r, 100))
 		{
-			BotControl s = r.collider.GetComponent(typeof(BotControl)) as BotControl;
+			BotControl s = r.collider.GetComponent<BotControl>();
 			if (s)
 			{
 				if (s != this) {

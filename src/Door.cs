@@ -49,7 +49,7 @@ public class Door : MonoBehaviour
 
 	public virtual void Open() {
 		open = true;
-		((AudioSource)GetComponent(typeof(AudioSource))).Play();
+		GetComponent<AudioSource>().Play();
 	}
 
 	public virtual void Close() {

@@ -13,9 +13,9 @@ public class Flash : MonoBehaviour
 		{
 			// Off for 0.25 s, then on for 0.25 s, which blinks twice per second.
 			yield return new WaitForSeconds(0.25f);
-			((Renderer)GetComponent(typeof(Renderer))).enabled = false;
+			GetComponent<Renderer>().enabled = false;
 			yield return new WaitForSeconds(0.25f);
-			((Renderer)GetComponent(typeof(Renderer))).enabled = true;
+			GetComponent<Renderer>().enabled = true;
 		}
 	}
 

@@ -82,7 +82,7 @@ public class FlyingBot : BotControl
 			RaycastHit r = new RaycastHit();
 			if(Physics.Raycast(cam.transform.position, cam.transform.forward, out r, 20))
 			{
-				Rigidbody s = r.collider.GetComponent(typeof(Rigidbody)) as Rigidbody;
+				Rigidbody s = r.collider.GetComponent<Rigidbody>();
 				if (s)
 				{
 					grabbed = s;

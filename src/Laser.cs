@@ -18,7 +18,7 @@ public class Laser : MonoBehaviour
 			line.SetPosition(1, r.point);
 			particles.position = r.point;
 
-			BotControl s = r.collider.GetComponent(typeof(BotControl)) as BotControl;
+			BotControl s = r.collider.GetComponent<BotControl>();
 			// A robot named "BotRock" is immune, and this matches Gutter.
 			if (s && r.collider.gameObject.name.CompareTo("BotRock") != 0) s.Kill();
 		}

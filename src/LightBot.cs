@@ -19,7 +19,7 @@ public class LightBot : BotControl
 
 			if(Physics.Raycast(cam.transform.position, cam.transform.forward, out r, zapRange))
 			{
-				DoorMechanism s = r.collider.GetComponent(typeof(DoorMechanism)) as DoorMechanism;
+				DoorMechanism s = r.collider.GetComponent<DoorMechanism>();
 				if (s) s.Zap();
 			}
 		}

@@ -45,7 +45,7 @@ namespace UnityStandardAssets.Characters.FirstPerson
 
 		public void FixedUpdate() {
 			Vector3 direction = transform.forward * Input.GetAxis("Vertical") + transform.right * Input.GetAxis("Horizontal");
-			((Rigidbody)GetComponent(typeof(Rigidbody))).velocity = direction * speed;
+			GetComponent<Rigidbody>().velocity = direction * speed;
 		}
 	}
 }

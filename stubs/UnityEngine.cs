@@ -65,6 +65,7 @@ namespace UnityEngine
 		public Transform transform => gameObject.transform;
 		public string name => gameObject.name;
 		public Component GetComponent(Type type) => gameObject.GetComponent(type);
+		public T GetComponent<T>() where T : Component => GetComponent(typeof(T)) as T;
 		public void SendMessage(string method, object value = null) => gameObject.SendMessage(method, value);
 	}
 

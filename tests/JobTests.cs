@@ -59,7 +59,7 @@ public class JobTests
 	[Fact]
 	public void ClickGrabsCarriesAndDrops() {
 		var level = Play("61 mouse1", "15 MouseX=-3", "1 mouse0", "60");
-		var rock = (Rigidbody)level.rock.GetComponent(typeof(Rigidbody));
+		var rock = level.rock.GetComponent<Rigidbody>();
 		Assert.True(rock.isKinematic);
 		Near(new Vector3(0, 0, 0), rock.transform.position);
 		Assert.All(level.flying.lines, l => Near(rock.transform.position, l.points[1]));
@@ -73,7 +73,7 @@ public class JobTests
 	public void ZapOpensTheDoorAndRemovesTheGrate() {
 		var level = Play(toLight.Append("1 mouse0").ToArray());
 		Assert.True(level.lightBot.zapSound.isPlaying && level.lightBot.zapper.enableEmission);
-		Assert.True(((AudioSource)level.door.GetComponent(typeof(AudioSource))).isPlaying);
+		Assert.True(level.door.GetComponent<AudioSource>().isPlaying);
 		level.Play("40");
 		Assert.True(level.lightBot.zapper.enableEmission);
 		level.Play("60");
@@ -146,7 +146,7 @@ public class JobTests
 	[Fact]
 	public void DriveSoundPitchFollowsSpeed() {
 		var level = Play(toLight);
-		var drive = (DriveSound)level.lightBot.GetComponent(typeof(DriveSound));
+		var drive = level.lightBot.GetComponent<DriveSound>();
 		drive.multiplier = 2;
 		level.Play("10 Vertical=1");
 		Assert.Equal(8, drive.sound.pitch, 3);
