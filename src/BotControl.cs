@@ -60,19 +60,19 @@ public class BotControl : MonoBehaviour
 
 			if (hackingBar.progress >= 1)
 			{
-				RaycastHit r = new RaycastHit();
+				RaycastHit hit;
 
-				if(Physics.Raycast(cam.transform.position, cam.transform.forward, out r, 100))
+				if(Physics.Raycast(cam.transform.position, cam.transform.forward, out hit, 100))
 				{
-					BotControl s = r.collider.GetComponent<BotControl>();
+					BotControl bot = hit.collider.GetComponent<BotControl>();
 					// Skips the robot's own collider, so a robot cannot hack itself.
-					if (s && s != this)
+					if (bot && bot != this)
 					{
 						hackingHUD.SetActive(false);
 						hackingBar.progress = 0;
 						// The target hacks itself first, then this robot gives up its camera,
 						// controller and music. Control moves over within the same frame.
-						r.collider.SendMessage("Hack");
+						hit.collider.SendMessage("Hack");
 						UnHack();
 					}
 				}
@@ -85,14 +85,14 @@ public class BotControl : MonoBehaviour
 	/// case hides it and clears the progress.
 	/// </summary>
 	public virtual void CheckCanHack() {
-		RaycastHit r = new RaycastHit();
+		RaycastHit hit;
 
-		if(Physics.Raycast(cam.transform.position, cam.transform.forward, out r, 100))
+		if(Physics.Raycast(cam.transform.position, cam.transform.forward, out hit, 100))
 		{
-			BotControl s = r.collider.GetComponent<BotControl>();
-			if (s)
+			BotControl bot = hit.collider.GetComponent<BotControl>();
+			if (bot)
 			{
-				if (s != this) {
+				if (bot != this) {
 					hackingHUD.SetActive(true);
 				} else {
 					hackingHUD.SetActive(false);

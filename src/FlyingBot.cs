@@ -79,13 +79,13 @@ public class FlyingBot : BotControl
 		}
 		else
 		{
-			RaycastHit r = new RaycastHit();
-			if(Physics.Raycast(cam.transform.position, cam.transform.forward, out r, 20))
+			RaycastHit hit;
+			if(Physics.Raycast(cam.transform.position, cam.transform.forward, out hit, 20))
 			{
-				Rigidbody s = r.collider.GetComponent<Rigidbody>();
-				if (s)
+				Rigidbody body = hit.collider.GetComponent<Rigidbody>();
+				if (body)
 				{
-					grabbed = s;
+					grabbed = body;
 					// Kinematic, so gravity and collisions do not fight the pull applied each
 					// frame.
 					grabbed.isKinematic = true;

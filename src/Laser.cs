@@ -9,18 +9,18 @@ public class Laser : MonoBehaviour
 	public virtual void Start() {}
 
 	public virtual void Update() {
-		RaycastHit r = new RaycastHit();
+		RaycastHit hit;
 
 		// The beam and particles update only when the ray hits something within 100 units.
-		if(Physics.Raycast(transform.position, transform.forward, out r, 100))
+		if(Physics.Raycast(transform.position, transform.forward, out hit, 100))
 		{
 			line.SetPosition(0, transform.position);
-			line.SetPosition(1, r.point);
-			particles.position = r.point;
+			line.SetPosition(1, hit.point);
+			particles.position = hit.point;
 
-			BotControl s = r.collider.GetComponent<BotControl>();
+			BotControl bot = hit.collider.GetComponent<BotControl>();
 			// A robot named "BotRock" is immune, and this matches Gutter.
-			if (s && r.collider.gameObject.name.CompareTo("BotRock") != 0) s.Kill();
+			if (bot && hit.collider.gameObject.name.CompareTo("BotRock") != 0) bot.Kill();
 		}
 	}
 

@@ -15,12 +15,12 @@ public class LightBot : BotControl
 			StopCoroutine("Zap");
 			StartCoroutine("Zap");
 
-			RaycastHit r = new RaycastHit();
+			RaycastHit hit;
 
-			if(Physics.Raycast(cam.transform.position, cam.transform.forward, out r, zapRange))
+			if(Physics.Raycast(cam.transform.position, cam.transform.forward, out hit, zapRange))
 			{
-				DoorMechanism s = r.collider.GetComponent<DoorMechanism>();
-				if (s) s.Zap();
+				DoorMechanism mechanism = hit.collider.GetComponent<DoorMechanism>();
+				if (mechanism) mechanism.Zap();
 			}
 		}
 	}

@@ -16,14 +16,14 @@ public class SawBot : BotControl
 			StopCoroutine("Saw");
 			StartCoroutine("Saw");
 
-			RaycastHit r = new RaycastHit();
+			RaycastHit hit;
 
 			// Cuts only within 5 units and only when the collider's name is exactly "Crate".
-			if(Physics.Raycast(cam.transform.position, cam.transform.forward, out r, 5) && r.collider.name.CompareTo("Crate") == 0)
+			if(Physics.Raycast(cam.transform.position, cam.transform.forward, out hit, 5) && hit.collider.name.CompareTo("Crate") == 0)
 			{
 				particles.Emit(30);
 				crateSound.Play();
-				Destroy(r.collider.gameObject);
+				Destroy(hit.collider.gameObject);
 			}
 		}
 	}
