@@ -18,7 +18,6 @@ public class BotControl : MonoBehaviour
 	public virtual void Start() {}
 
 	public virtual void Update() {
-		if(!isActive) return;
 		if (isActive)
 		{
 			if (Input.GetMouseButtonDown(0))
