@@ -6,7 +6,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// One test a job of shared/jobs.md, played on the example's level with input lines as the player types them.
+/// One test a job that the game offers, played on the example's level with input lines as the player types them.
 /// </summary>
 public class JobTests
 {
